@@ -604,13 +604,13 @@ namespace Calrafen
 
                             var param = new
                             {
-                                machine_code = machine.id,
-                                all_log = tmpLogData.Count,
-                                message = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"),
+                                machine_id = machine.id,
+                                allLogCount = tmpLogData.Count,
+                                reason = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"),
                                 content = "",
-                                unsent_log = this.listUnsentLog[currentDeviceRow.Index].Count(),
-                                is_sent_log = numIsSentLog,
-                                result = 1,
+                                unsentLogCount = this.listUnsentLog[currentDeviceRow.Index].Count(),
+                                isSentLogCount = numIsSentLog,
+                                is_success = 1,
                                 type = "load_log",
                             };
 
@@ -627,11 +627,11 @@ namespace Calrafen
                     {
                         var obj = new
                         {
-                            machine_code = machine.id,
+                            machine_id = machine.id,
                             time = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"),
                             content = "Tải log thất bại",
-                            message = e.Message,
-                            result = 0,
+                            reason = e.Message,
+                            is_success = 0,
                             type = "load_log",
 
                         };
@@ -743,10 +743,10 @@ namespace Calrafen
                     {
                         var param = new
                         {
-                            machine_code = machine.id,
+                            machine_id = machine.id,
                             time = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"),
                             content = "Kết nối thành công",
-                            result = 1,
+                            is_success = 1,
                             type = "connect",
 
                         };
@@ -762,11 +762,11 @@ namespace Calrafen
             {
                 var param = new
                 {
-                    machine_code = machine.id,
+                    machine_id = machine.id,
                     time = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"),
                     content = "Kết nối thất bại",
-                    message = ex.Message,
-                    result = 0,
+                    reason = ex.Message,
+                    is_success = 0,
                     type = "connect",
 
                 };
@@ -818,13 +818,13 @@ namespace Calrafen
 
                         var param = new
                         {
-                            machine_code = machine.id,
-                            all_log = logData.Count,
-                            unsent_log = unsentLog,
-                            is_sent_log = isSentLog,
+                            machine_id = machine.id,
+                            allLogCount = logData.Count,
+                            unsentLogCount = unsentLog,
+                            isSentLogCount = isSentLog,
                             time = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"),
                             content = "Tải log thành công",
-                            result = 1,
+                            is_success = 1,
                             type = "load_log"
                         };
 
@@ -1054,12 +1054,12 @@ namespace Calrafen
 
                         var param = new
                         {
-                            machine_code = machine.id,
-                            all_log = allLog,
-                            message = "",
-                            unsent_log = unsentLog,
-                            is_sent_log = isSentLog,
-                            result = 1,
+                            machine_id = machine.id,
+                            allLogCount = allLog,
+                            reason = "",
+                            unsentLogCount = unsentLog,
+                            isSentLogCount = isSentLog,
+                            is_success = 1,
                             time = converted_time,
                             content = "Đẩy log thành công",
                             type = "push_log"
@@ -1070,10 +1070,10 @@ namespace Calrafen
                     {
                         var param = new
                         {
-                            machine_code = machine.id,
+                            machine_id = machine.id,
                             time = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"),
                             content = "Đẩy log thất bại",
-                            result = 0,
+                            is_success = 0,
                             type = "push_log"
                         };
                         this.SaveOpsLog(this.dataMachine.Rows[machineIndex], param);
@@ -1087,8 +1087,8 @@ namespace Calrafen
                 {
                     time = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"),
                     content = ex.ToString(),
-                    message = ex.Message,
-                    result = 0,
+                    reason = ex.Message,
+                    is_success = 0,
                     type = "push_log"
                 };
                 this.SaveOpsLog(this.dataMachine.Rows[machineIndex], param);
@@ -1625,11 +1625,11 @@ namespace Calrafen
 
                     var param = new
                     {
-                        machine_code = machine.id,
-                        message = "",
-                        unsent_log = unsentLog,
-                        is_sent_log = isSentLog,
-                        result = 1,
+                        machine_id = machine.id,
+                        reason = "",
+                        unsentLogCount = unsentLog,
+                        isSentLogCount = isSentLog,
+                        is_success = 1,
                         time = converted_time,
                         content = "Đẩy log thành công",
                         type = "push_log"
@@ -1646,10 +1646,10 @@ namespace Calrafen
                 {
                     var param = new
                     {
-                        machine_code = machine.id,
+                        machine_id = machine.id,
                         time = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"),
                         content = "Đẩy log thất bại",
-                        result = 0,
+                        is_success = 0,
                         type = "push_log"
                     };
                     this.SaveOpsLog(this.dataMachine.Rows[index], param);
@@ -1662,8 +1662,8 @@ namespace Calrafen
                 {
                     time = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"),
                     content = ex.ToString(),
-                    message = ex.Message,
-                    result = 0,
+                    reason = ex.Message,
+                    is_success = 0,
                     type = "push_log"
                 };
                 this.SaveOpsLog(this.dataMachine.Rows[index], param);
