@@ -1220,7 +1220,7 @@ namespace Calrafen
         }
 
         /// <summary>
-        /// Replaces the search results, reading columns 2, 3, 7, 4 and 5 of the SearchEnrollLogs
+        /// Replaces the search results, reading columns 2, 3, 7, 5 and 4 of the SearchEnrollLogs
         /// result by position. DateTime.Parse uses the thread culture, and the time is shown as
         /// yyyy-MM-dd HH:mm:ss.
         /// </summary>
@@ -1236,8 +1236,8 @@ namespace Calrafen
                 int userId = Convert.ToInt32(temp[2]);
                 string time = DateTime.Parse(temp[3].ToString()).ToString("yyyy-MM-dd HH:mm:ss");
                 string macinecode = temp[7].ToString();
-                int sentLog = Convert.ToInt32(temp[4]);
-                int result = Convert.ToInt32(temp[5]);
+                int sentLog = Convert.ToInt32(temp[5]);
+                int result = Convert.ToInt32(temp[4]);
 
                 this.dataListOfFingerprints.Rows.Add(userId, time, macinecode, sentLog, result);
             }
