@@ -289,6 +289,12 @@ namespace BioMetrixCore
                             Parameters = { new SQLiteParameter("@value", maxThread), new SQLiteParameter("@name", "MaxThread") }
                         }.ExecuteNonQuery();
 
+                        new SQLiteCommand("UPDATE parameters set string=@value where name=@name", connection)
+                        {
+                            Transaction = transaction,
+                            Parameters = { new SQLiteParameter("@value", PathBackup ?? ""), new SQLiteParameter("@name", "PathBackup") }
+                        }.ExecuteNonQuery();
+
                         new SQLiteCommand("UPDATE parameters set value=@value where name=@name", connection)
                         {
                             Transaction = transaction,
@@ -400,7 +406,7 @@ namespace BioMetrixCore
             {
                 try
                 {
-                    opsLogConnection.Open();
+                    connection.Open();
                 }
                 catch (Exception ex)
                 {
@@ -409,13 +415,14 @@ namespace BioMetrixCore
                 }
                 try
                 {
-                    // data is stored as "" rather than NULL.
+                    // data goes to reason, stored as "" rather than NULL. name is the machine
+                    // code, which also fills the NOT NULL machine_id; type is left "".
                     if (data == null)
                     {
                         data = "";
                     }
 
-                    using (SQLiteCommand cmd = new SQLiteCommand("INSERT INTO loghistory(datetime, name, content, result, data, ip) VALUES(@datetime, @name, @content, @result, @data, @ip)", connection))
+                    using (SQLiteCommand cmd = new SQLiteCommand("INSERT INTO loghistory(time, name, machine_id, content, result, reason, ip, type) VALUES(@datetime, @name, @name, @content, @result, @data, @ip, '')", connection))
                     {
                         cmd.Parameters.AddWithValue("@datetime", datetime_str);
                         cmd.Parameters.AddWithValue("@name", name);
@@ -426,7 +433,7 @@ namespace BioMetrixCore
                         cmd.ExecuteNonQuery();
                     }
 
-                    using (SQLiteCommand cmd = new SQLiteCommand(string.Format("DELETE FROM loghistory WHERE id NOT IN (SELECT id FROM loghistory ORDER BY datetime DESC LIMIT 20)"), connection))
+                    using (SQLiteCommand cmd = new SQLiteCommand(string.Format("DELETE FROM loghistory WHERE id NOT IN (SELECT id FROM loghistory ORDER BY time DESC LIMIT 20)"), connection))
                     {
                         cmd.ExecuteNonQuery();
                     }
@@ -778,7 +785,7 @@ namespace BioMetrixCore
                     // userId is an int, so formatting it into the SQL adds only digits. fromDate
                     // and toDate are day strings; the suffixes turn them into the first and last
                     // second of the range, in the same text format as timecheck.
-                    using (var da = new SQLiteDataAdapter(string.Format("SELECT * FROM fulllog WHERE iduser = '{0}' AND timecheck >= @fromDate AND  timecheck < @toDate", userId), connection))
+                    using (var da = new SQLiteDataAdapter(string.Format("SELECT * FROM fulllog WHERE iduser = '{0}' AND timecheck >= @fromDate AND  timecheck <= @toDate", userId), connection))
                     {
                         da.SelectCommand.Parameters.AddWithValue("@fromDate", fromDate);
                         da.SelectCommand.Parameters.AddWithValue("@toDate", toDate);

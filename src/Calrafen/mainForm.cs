@@ -400,6 +400,7 @@ namespace Calrafen
             this.deviceControllers = new DeviceController[listMachines.Count];
             this.ListLogData = new List<MachineInfo>[listMachines.Count];
             this.ListLog = new Log[listMachines.Count];
+            Array.Resize(ref this.listUnsentLog, listMachines.Count);
             this.resetArrayConnectded(tmpArrayDeviceConnected, tmpIsDeviceCancelled);
             foreach (Machine item in listMachines)
             {
@@ -417,8 +418,8 @@ namespace Calrafen
                 for (int i = 0; i < mainDataGrid.RowCount; i++)
                 {
                     // Old values are carried over only for a row with the same trimmed name whose
-                    // cancelled flag at that position is set; every other row starts blank.
-                    if (String.Compare(mainDataGrid.Rows[i].Cells[nameCellIndex].Value.ToString().Trim(), deviceName.Trim()) == 0 && isDeviceCancelled[i] == true)
+                    // old cancelled flag at that position is set; every other row starts blank.
+                    if (String.Compare(mainDataGrid.Rows[i].Cells[nameCellIndex].Value.ToString().Trim(), deviceName.Trim()) == 0 && tmpIsDeviceCancelled[i] == true)
                     {
                         Status = mainDataGrid.Rows[i].Cells[statusCellIndex].Value.ToString();
 
@@ -527,8 +528,8 @@ namespace Calrafen
             }
             try
             {
-                // A non-numeric ID throws FormatException here, and the empty catch below ends the
-                // search with no message.
+                // A non-numeric ID throws FormatException here, and the catch below shows the
+                // error.
                 int userId = Convert.ToInt32(idta_text.Text.Trim());
                 if (startDay_text.Text.Trim() == "" || endDay_text.Text.Trim() == "")
                 {
@@ -542,8 +543,13 @@ namespace Calrafen
                     this.LoadDataSearchedLogToGrid(_data);
                 }
             }
+            catch (FormatException)
+            {
+                MessageBox.Show("Mã chấm công chỉ ở dạng số , hãy kiểm tra lại", "Lỗi", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
             catch (Exception)
             {
+                MessageBox.Show("Tìm kiếm thất bại, vui lòng thử lại", "Lỗi", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
 
         }
@@ -606,7 +612,7 @@ namespace Calrafen
                             {
                                 machine_id = machine.id,
                                 allLogCount = tmpLogData.Count,
-                                reason = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"),
+                                time = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"),
                                 content = "",
                                 unsentLogCount = this.listUnsentLog[currentDeviceRow.Index].Count(),
                                 isSentLogCount = numIsSentLog,
@@ -782,7 +788,7 @@ namespace Calrafen
 
         /// <summary>
         /// Downloads one machine on a pool thread. The unsent cell is blanked first and refilled
-        /// only on success.
+        /// only on success; a failure is shown and written to the history as in ConnectDevices.
         /// </summary>
         private void MenuItemRedownload_Click(object sender, EventArgs e, int index)
         {
@@ -836,8 +842,19 @@ namespace Calrafen
                         currentDeviceRow.Cells[statusCellIndex].Value = "Đã dừng";
                     }
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    var obj = new
+                    {
+                        machine_id = machine.id,
+                        time = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"),
+                        content = "Tải log thất bại",
+                        reason = ex.Message,
+                        is_success = 0,
+                        type = "load_log",
+                    };
+                    this.SaveOpsLog(currentDeviceRow, obj);
+                    currentDeviceRow.Cells[statusCellIndex].Value = "Tải log thất bại";
                 }
                 finally
                 {
@@ -1102,9 +1119,12 @@ namespace Calrafen
         /// </summary>
         public void PostAllMachineData()
         {
-            for (int i = 0; i < this.dataMachine.RowCount; i++)
+            lock (machine_to_push)
             {
-               machine_to_push.Enqueue(i);
+                for (int i = 0; i < this.dataMachine.RowCount; i++)
+                {
+                   machine_to_push.Enqueue(i);
+                }
             }
         }
 
@@ -1415,6 +1435,7 @@ namespace Calrafen
                     this.updateNotiMenuStrip();
                 }
             }
+            rk.Close();
         }
 
         private void updateNotiMenuStrip()
@@ -1423,6 +1444,7 @@ namespace Calrafen
             // this executable.
             RegistryKey rk = Registry.CurrentUser.OpenSubKey("SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Run", true);
             object startValue = rk.GetValue(this.registryKeyName);
+            rk.Close();
             if (startValue == null || startValue.ToString() != this.executablePath)
             {
                 this.openWithWidownMenuItem.Text = "Khởi động cùng Windows";
@@ -1489,6 +1511,7 @@ namespace Calrafen
                     try
                     {
                         tcpClient = new TcpClient(machine.ip, portNo);
+                        tcpClient.Close();
                     }
                     catch (Exception tcpclientex)
                     {
@@ -1626,6 +1649,7 @@ namespace Calrafen
                     var param = new
                     {
                         machine_id = machine.id,
+                        allLogCount = this.localDatabase.getToTalLog(machine, ""),
                         reason = "",
                         unsentLogCount = unsentLog,
                         isSentLogCount = isSentLog,
@@ -1702,8 +1726,8 @@ namespace Calrafen
 
         /// <summary>
         /// Pushes the unsent lists collected by the last ConnectDevices run, machine by machine in
-        /// chunks of 100. Rows with no list are skipped, and any exception ends the whole loop.
-        /// Cancellation is checked once, before the loop.
+        /// chunks of 100. Rows with no list are skipped, and any exception ends the whole loop and
+        /// is shown in the closing message. Cancellation is checked once, before the loop.
         /// </summary>
         private void backgroundWorker1_DoWork(object sender, DoWorkEventArgs e)
         {
@@ -1719,20 +1743,24 @@ namespace Calrafen
                 {
                     foreach (List<DataLog> data in this.listUnsentLog)
                     {
-                        progressBar1.Value = 0;
+                        // Controls are changed on the UI thread, not on this worker thread.
+                        this.Invoke((MethodInvoker)(() => progressBar1.Value = 0));
                         if (index >= machines.Count()) break;
                         if (data != null)
                         {
                             Machine machine = machines.ElementAt(index);
-                            this.lblMachine.Text = machine.name;
+                            // The bar maximum is set to this machine's log count before its chunks
+                            // are posted.
+                            this.Invoke((MethodInvoker)(() =>
+                            {
+                                this.lblMachine.Text = machine.name;
+                                progressBar1.Maximum = data.Count();
+                            }));
                             var chunk = Helper.Chunk(data, 100);
                             foreach (var i in chunk)
                             {
                                 this.PostData(i.ToList(), machine, index, apiKey);
                             }
-                            // The bar maximum is set to this machine's log count after its chunks
-                            // have been posted.
-                            progressBar1.Maximum = data.Count();
                         }
 
                         index++;
@@ -1741,7 +1769,8 @@ namespace Calrafen
             }
             catch (Exception)
             {
-
+                // The error reaches RunWorkerCompleted as e.Error.
+                throw;
             }
         }
         private void backgroundWorker1_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
@@ -1749,7 +1778,7 @@ namespace Calrafen
             // Shown from a task so the steps below run without waiting for the box to close.
             Task.Factory.StartNew(() =>
             {
-                MessageBox.Show("Hoàn thành đẩy hết dữ liệu", "Thông báo", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                MessageBox.Show(e.Error == null ? "Hoàn thành đẩy hết dữ liệu" : "Đẩy dữ liệu thất bại: " + e.Error.Message, "Thông báo", MessageBoxButtons.OK, MessageBoxIcon.Information);
             });
             // Reloading settings restarts the timers, and a new download run refreshes the unsent
             // lists after the push.
@@ -1764,11 +1793,19 @@ namespace Calrafen
 
         private void push_data_Tick(object sender, EventArgs e)
         {
-            // One machine per tick; PostMachineData runs on the UI thread during the tick.
-            if (machine_to_push.Count > 0)
+            // One machine per tick; PostMachineData runs on the UI thread during the tick. The
+            // queue is shared with PostAllMachineData's task, and an index queued before a reload
+            // that shortened the list is dropped.
+            lock (machine_to_push)
             {
-                var index = machine_to_push.Dequeue();
-                this.PostMachineData(index);
+                if (machine_to_push.Count > 0)
+                {
+                    var index = machine_to_push.Dequeue();
+                    if (index < this.dataMachine.RowCount)
+                    {
+                        this.PostMachineData(index);
+                    }
+                }
             }
 
         }

@@ -97,6 +97,10 @@ namespace Calrafen.Tests
                 }
                 Assert.Equal(20, database.CountOpsLogs());
                 Assert.Equal("2026-12-01 00:05:00", h.Query("SELECT MIN(time) FROM loghistory").Rows[0][0]);
+
+                database.InsertOpsLog("2026-12-01 00:30:00", "MCC01", "Kết nối thành công", "1", null, "127.0.0.1");
+                Assert.Equal("MCC01", h.Query("SELECT machine_id FROM loghistory WHERE time = '2026-12-01 00:30:00'").Rows[0][0]);
+                Assert.Equal("2026-12-01 00:06:00", h.Query("SELECT MIN(time) FROM loghistory").Rows[0][0]);
             }
         }
 
@@ -106,12 +110,13 @@ namespace Calrafen.Tests
             using (var h = new Harness())
             {
                 LocalDatabase database = NewDatabase(h);
-                database.UpdateParameters("khoa", 11, 12, 13, h.AppData, 4, 1, "07:30 12:00", "NHOM", "http://127.0.0.1:5999/");
+                database.UpdateParameters("khoa", 11, 12, 13, "/srv/sao-luu/", 4, 1, "07:30 12:00", "NHOM", "http://127.0.0.1:5999/");
                 var rows = database.GetAllParameters().Tables[0].Rows;
                 Assert.Equal(new[] { 11, 12, 13, 4, 1 }, new[] { 1, 2, 3, 4, 8 }.Select(i => Convert.ToInt32(rows[i][2])));
                 Assert.Equal("07:30 12:00", rows[9][1]);
                 Assert.Equal("NHOM", rows[10][1]);
                 Assert.Equal("khoa", database.GetStringParameter("api_key"));
+                Assert.Equal("/srv/sao-luu/", database.GetStringParameter("PathBackup"));
                 Assert.Equal("http://127.0.0.1:5999/", database.getDomain());
             }
         }

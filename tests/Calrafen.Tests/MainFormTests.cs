@@ -17,6 +17,12 @@ namespace Calrafen.Tests
     /// </summary>
     public class MainFormTests
     {
+        private static void KeepMachines(Harness h, string id)
+        {
+            string path = h.CloudData + "/machines.json";
+            File.WriteAllText(path, new JArray(JArray.Parse(File.ReadAllText(path)).Where(machine => (string)machine["id"] == id)).ToString());
+        }
+
         [Fact]
         public void StartCreatesTheDatabaseThenListsTheGroupsMachinesAndStartsTheTimers()
         {
@@ -36,6 +42,10 @@ namespace Calrafen.Tests
                 Timer download = h.Get<Timer>("ScheduleDownload_timer");
                 Assert.True(download.Enabled);
                 Assert.Equal(20 * 60 * 1000 - 3000, download.Interval);
+
+                KeepMachines(h, "13");
+                h.Form.CallAPILoadMachine();
+                Assert.Equal(new[] { "Kho" }, h.Grid.Rows.Cast<DataGridViewRow>().Select(row => row.Cells[mainForm.nameCellIndex].Value));
             }
         }
 
@@ -51,8 +61,21 @@ namespace Calrafen.Tests
                 Assert.Equal("6", h.Cell(1, mainForm.unsentLogCountCellIndex));
                 Assert.Equal("0", h.Cell(1, mainForm.issentLogCountCellIndex));
                 Assert.Equal("Tải log thất bại", h.Cell(2, mainForm.statusCellIndex));
-                Assert.Equal(2, h.Query("SELECT * FROM loghistory WHERE type = 'load_log' AND is_success = 1").Rows.Count);
+                Assert.Equal(2, h.Query("SELECT * FROM loghistory WHERE type = 'load_log' AND is_success = 1 AND time IS NOT NULL").Rows.Count);
                 Assert.Equal("13", h.Query("SELECT machine_id FROM loghistory WHERE type = 'load_log' AND is_success = 0").Rows[0][0]);
+
+                JArray machines = JArray.Parse(File.ReadAllText(h.CloudData + "/machines.json"));
+                for (int i = 0; i < 8; i++)
+                {
+                    JObject copy = (JObject)machines[0].DeepClone();
+                    copy["id"] = (31 + i).ToString();
+                    machines.Add(copy);
+                }
+                File.WriteAllText(h.CloudData + "/machines.json", machines.ToString());
+                h.Form.CallAPILoadMachine();
+                System.Threading.Tasks.Task.Run(() => h.Form.ConnectDevices(5));
+                h.WaitForDownloads();
+                Assert.Equal("Tải log thành công", h.Cell(10, mainForm.statusCellIndex));
             }
         }
 
@@ -76,6 +99,11 @@ namespace Calrafen.Tests
                 h.Call("push_data_Tick", null, EventArgs.Empty);
                 Assert.Equal(6, ((JArray)h.Received("data_log.jsonl")[1]["data_log"]).Count);
                 Assert.Equal(0, h.Query("SELECT * FROM fulllog").Rows.Count);
+
+                KeepMachines(h, "11");
+                h.Form.CallAPILoadMachine();
+                h.Call("push_data_Tick", null, EventArgs.Empty);
+                Assert.Empty(h.Get<Queue<int>>("machine_to_push"));
             }
         }
 
@@ -91,6 +119,7 @@ namespace Calrafen.Tests
                 h.WaitFor(() => h.Messages.Any(message => message.Contains("Hoàn thành đẩy hết dữ liệu")));
                 Assert.Equal(new[] { 100, 50, 6 }, h.Received("data_log.jsonl").Select(request => ((JArray)request["data_log"]).Count));
                 Assert.Equal(0, h.Query("SELECT * FROM fulllog WHERE issent = 0").Rows.Count);
+                Assert.NotNull(h.Database.getStatusLastTimeConnectSuccess(h.Get<ICollection<Machine>>("machines").First(), Harness.ApiKey).Time);
                 h.WaitForDownloads();
             }
         }
