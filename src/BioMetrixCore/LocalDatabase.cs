@@ -744,7 +744,7 @@ namespace BioMetrixCore
                         // Once a sent row is deleted, the unique key no longer covers it. Reading
                         // the same punch from the device again stores it anew with issent = 0.
                         // Deleting also lowers the counts returned by GetIsSentLog and
-                        // getToTalLog.
+                        // getTotalLog.
                         using (SQLiteCommand cmd = new SQLiteCommand(string.Format
                             ("DELETE FROM fulllog WHERE issent = 1"), connection))
                         {
@@ -964,7 +964,7 @@ namespace BioMetrixCore
         /// </summary>
         public HistoryLog getStatusLastTimeConnectSuccess(Machine machine,string apiKey)
         {
-            HistoryLog reval = new HistoryLog();
+            HistoryLog historyLog = new HistoryLog();
             DataSet ds = new DataSet();
             using (var connection = new SQLiteConnection(connectionString))
             {
@@ -975,7 +975,7 @@ namespace BioMetrixCore
                 catch (Exception ex)
                 {
                     API.SendLog(new Info<string, string>(apiKey, ex.Message));
-                    return reval;
+                    return historyLog;
                 }
                 try
                 {
@@ -994,38 +994,38 @@ namespace BioMetrixCore
                 try
                 {
                     // With no matching row, or no table because the query failed, this line throws
-                    // and reval stays a fresh HistoryLog.
+                    // and historyLog stays a fresh HistoryLog.
                     var rows = ds.Tables[0].Rows;
 
                     // Columns are read by position in CREATE TABLE order: 0 id, 1 machine_id, 2
                     // allLogCount, 3 unsentLogCount, 4 isSentLogCount, 6 time, 7 name, 10 IP.
                     // Adding or reordering loghistory columns shifts these positions.
                     var id = rows[0][0].ToString();
-                    reval.id = Convert.ToDouble(id);
-                    reval.AllLogCount = Convert.ToInt32(rows[0][2].ToString());
-                    reval.UnsentLogCount = Convert.ToInt32(rows[0][3].ToString());
-                    reval.IsSentLog = Convert.ToInt32(rows[0][4].ToString());
+                    historyLog.id = Convert.ToDouble(id);
+                    historyLog.AllLogCount = Convert.ToInt32(rows[0][2].ToString());
+                    historyLog.UnsentLogCount = Convert.ToInt32(rows[0][3].ToString());
+                    historyLog.IsSentLog = Convert.ToInt32(rows[0][4].ToString());
 
                     var time = rows[0][6].ToString();
-                    reval.Time = time;
+                    historyLog.Time = time;
 
                     // A NULL name or IP makes the cast throw. Fields assigned before the failing
                     // line keep their values and the rest stay at their defaults.
-                    reval.Name = (string)rows[0][7];
-                    reval.IP = (string)rows[0][10];
-                    reval.Machine_id = (string)rows[0][1];
+                    historyLog.Name = (string)rows[0][7];
+                    historyLog.IP = (string)rows[0][10];
+                    historyLog.Machine_id = (string)rows[0][1];
                 }catch(Exception ex)
                 {
                     API.SendLog(new Info<string, string>(apiKey, ex.Message));
                 }
                 
 
-                return reval;
+                return historyLog;
             }
         }
 
         // GET TOTAL LOG UPLOAD
-        public int getToTalLog(Machine machine, string apiKey = "")
+        public int getTotalLog(Machine machine, string apiKey = "")
         {
             DataSet dataSet = new DataSet();
             List<DataLog> res = new List<DataLog>();

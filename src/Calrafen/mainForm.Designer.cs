@@ -91,10 +91,10 @@ namespace Calrafen
             this.ScheduleDownload_timer = new System.Windows.Forms.Timer(this.components);
             this.notiIcon = new System.Windows.Forms.NotifyIcon(this.components);
             this.notiMenuStrip = new System.Windows.Forms.ContextMenuStrip(this.components);
-            this.openWithWidownMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.openWithWindowsMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.openMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.exitMenuStrip = new System.Windows.Forms.ToolStripMenuItem();
-            this.button3 = new System.Windows.Forms.Button();
+            this.getAllStatus_btn = new System.Windows.Forms.Button();
             this.progressBar1 = new System.Windows.Forms.ProgressBar();
             this.lblMachine = new System.Windows.Forms.Label();
             this.lblValue = new System.Windows.Forms.Label();
@@ -756,18 +756,18 @@ namespace Calrafen
             // notiMenuStrip
             // 
             this.notiMenuStrip.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.openWithWidownMenuItem,
+            this.openWithWindowsMenuItem,
             this.openMenuItem,
             this.exitMenuStrip});
             this.notiMenuStrip.Name = "notiMenuStrip";
             this.notiMenuStrip.Size = new System.Drawing.Size(207, 70);
             // 
-            // openWithWidownMenuItem
+            // openWithWindowsMenuItem
             // 
-            this.openWithWidownMenuItem.Name = "openWithWidownMenuItem";
-            this.openWithWidownMenuItem.Size = new System.Drawing.Size(206, 22);
-            this.openWithWidownMenuItem.Text = "Khởi động cùng Window";
-            this.openWithWidownMenuItem.Click += new System.EventHandler(this.openWithWidownMenuItem_Click);
+            this.openWithWindowsMenuItem.Name = "openWithWindowsMenuItem";
+            this.openWithWindowsMenuItem.Size = new System.Drawing.Size(206, 22);
+            this.openWithWindowsMenuItem.Text = "Khởi động cùng Window";
+            this.openWithWindowsMenuItem.Click += new System.EventHandler(this.openWithWindowsMenuItem_Click);
             // 
             // openMenuItem
             // 
@@ -781,20 +781,20 @@ namespace Calrafen
             this.exitMenuStrip.Name = "exitMenuStrip";
             this.exitMenuStrip.Size = new System.Drawing.Size(206, 22);
             this.exitMenuStrip.Text = "Thoát";
-            this.exitMenuStrip.Click += new System.EventHandler(this.exitAppMenuTripItem_Click);
+            this.exitMenuStrip.Click += new System.EventHandler(this.exitAppMenuStripItem_Click);
             // 
-            // button3
+            // getAllStatus_btn
             // 
-            this.button3.BackColor = System.Drawing.Color.Crimson;
-            this.button3.Font = new System.Drawing.Font("Microsoft Sans Serif", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.button3.ForeColor = System.Drawing.Color.White;
-            this.button3.Location = new System.Drawing.Point(607, 28);
-            this.button3.Name = "button3";
-            this.button3.Size = new System.Drawing.Size(108, 53);
-            this.button3.TabIndex = 15;
-            this.button3.Text = "Lấy tất cả trạng thái máy chấm công";
-            this.button3.UseVisualStyleBackColor = false;
-            this.button3.Click += new System.EventHandler(this.button3_Click);
+            this.getAllStatus_btn.BackColor = System.Drawing.Color.Crimson;
+            this.getAllStatus_btn.Font = new System.Drawing.Font("Microsoft Sans Serif", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.getAllStatus_btn.ForeColor = System.Drawing.Color.White;
+            this.getAllStatus_btn.Location = new System.Drawing.Point(607, 28);
+            this.getAllStatus_btn.Name = "getAllStatus_btn";
+            this.getAllStatus_btn.Size = new System.Drawing.Size(108, 53);
+            this.getAllStatus_btn.TabIndex = 15;
+            this.getAllStatus_btn.Text = "Lấy tất cả trạng thái máy chấm công";
+            this.getAllStatus_btn.UseVisualStyleBackColor = false;
+            this.getAllStatus_btn.Click += new System.EventHandler(this.getAllStatus_btn_Click);
             // 
             // progressBar1
             // 
@@ -841,7 +841,7 @@ namespace Calrafen
             this.Controls.Add(this.lblValue);
             this.Controls.Add(this.lblMachine);
             this.Controls.Add(this.progressBar1);
-            this.Controls.Add(this.button3);
+            this.Controls.Add(this.getAllStatus_btn);
             this.Controls.Add(this.panel_guide);
             this.Controls.Add(this.panel_history);
             this.Controls.Add(this.panel_search);
@@ -860,7 +860,7 @@ namespace Calrafen
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "CALRAFEN.IO";
             this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.form_FormClosing);
-            this.Load += new System.EventHandler(this.Form1_Load);
+            this.Load += new System.EventHandler(this.form_Load);
             this.Shown += new System.EventHandler(this.form_Shown);
             this.SizeChanged += new System.EventHandler(this.form_SizeChanged);
             this.Resize += new System.EventHandler(this.form_Resize);
@@ -930,7 +930,7 @@ namespace Calrafen
         private System.Windows.Forms.ContextMenuStrip notiMenuStrip;
         private System.Windows.Forms.ToolStripMenuItem openMenuItem;
         private System.Windows.Forms.ToolStripMenuItem exitMenuStrip;
-        private System.Windows.Forms.ToolStripMenuItem openWithWidownMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem openWithWindowsMenuItem;
         private System.Windows.Forms.DataGridViewTextBoxColumn num;
         private System.Windows.Forms.DataGridViewTextBoxColumn location;
         private System.Windows.Forms.DataGridViewTextBoxColumn status;
@@ -956,7 +956,7 @@ namespace Calrafen
         private System.Windows.Forms.DataGridViewTextBoxColumn status_history;
         private System.Windows.Forms.DataGridViewTextBoxColumn reason_history;
         private System.Windows.Forms.DataGridViewTextBoxColumn type_history;
-        private System.Windows.Forms.Button button3;
+        private System.Windows.Forms.Button getAllStatus_btn;
         private System.Windows.Forms.ProgressBar progressBar1;
         private System.Windows.Forms.Label lblMachine;
         private System.Windows.Forms.Label lblValue;

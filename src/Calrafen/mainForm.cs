@@ -127,7 +127,7 @@ namespace Calrafen
             System.Threading.Thread.CurrentThread.CurrentUICulture = defaultCulture;
         }
 
-        private void Form1_Load(object sender, EventArgs e)
+        private void form_Load(object sender, EventArgs e)
         {
             FileInfo fileInfo = new FileInfo(Application.ExecutablePath);
             // Relative paths then resolve against the executable's folder, whatever working
@@ -390,7 +390,7 @@ namespace Calrafen
             int index = 0;
 
 
-            // The old flag arrays are kept so resetArrayConnectded can copy their values into the
+            // The old flag arrays are kept so resetArrayConnected can copy their values into the
             // resized arrays.
             bool[] tmpArrayDeviceConnected = this.arrayDeviceConnected;
             bool[] tmpIsDeviceCancelled = isDeviceCancelled;
@@ -401,7 +401,7 @@ namespace Calrafen
             this.ListLogData = new List<MachineInfo>[listMachines.Count];
             this.ListLog = new Log[listMachines.Count];
             Array.Resize(ref this.listUnsentLog, listMachines.Count);
-            this.resetArrayConnectded(tmpArrayDeviceConnected, tmpIsDeviceCancelled);
+            this.resetArrayConnected(tmpArrayDeviceConnected, tmpIsDeviceCancelled);
             foreach (Machine item in listMachines)
             {
                 string deviceNo = index.ToString();
@@ -481,13 +481,13 @@ namespace Calrafen
         /// false. Example: old length 10, new length 3 copies entries 0 to 2. Old length 2, new
         /// length 5 copies 0 and 1 and leaves 2 to 4 false.
         /// </summary>
-        public void resetArrayConnectded(bool[] arr1, bool[] arr2)
+        public void resetArrayConnected(bool[] oldArrayDeviceConnected, bool[] oldIsDeviceCancelled)
         {
             for (int i = 0; i < this.arrayDeviceConnected.Length; i++)
             {
-                if (i < arr1.Length)
+                if (i < oldArrayDeviceConnected.Length)
                 {
-                    this.arrayDeviceConnected[i] = arr1[i];
+                    this.arrayDeviceConnected[i] = oldArrayDeviceConnected[i];
                 }
                 else
                 {
@@ -496,9 +496,9 @@ namespace Calrafen
             }
             for (int i = 0; i < isDeviceCancelled.Length; i++)
             {
-                if (i < arr2.Length)
+                if (i < oldIsDeviceCancelled.Length)
                 {
-                    isDeviceCancelled[i] = arr2[i];
+                    isDeviceCancelled[i] = oldIsDeviceCancelled[i];
                 }
                 else
                 {
@@ -537,7 +537,7 @@ namespace Calrafen
                 }
                 else
                 {
-                    // Both dates are in yyyy-MM-dd form, from the defaults set in Form1_Load or
+                    // Both dates are in yyyy-MM-dd form, from the defaults set in form_Load or
                     // from ToShortDateString under the culture set in the constructor.
                     var _data = this.localDatabase.SearchEnrollLogs(userId, startDay_text.Text.Trim(), endDay_text.Text.Trim(), "");
                     this.LoadDataSearchedLogToGrid(_data);
@@ -658,8 +658,8 @@ namespace Calrafen
                     Task.WaitAll(tasks.ToArray());
                     tasks.Clear();
                 }
-                // Every task of this run is recorded here; button3 refuses to run until all of
-                // them have completed.
+                // Every task of this run is recorded here; getAllStatus_btn refuses to run until all
+                // of them have completed.
                 listConnectionTasks.Add(task);
 
             }
@@ -783,7 +783,7 @@ namespace Calrafen
         private void MenuItemReupload_Click(object sender, EventArgs e, int index)
         {
             isDeviceCancelled[index] = false;
-            this.RepareOneDataLog(index);
+            this.PrepareOneDataLog(index);
         }
 
         /// <summary>
@@ -947,12 +947,12 @@ namespace Calrafen
             for (int i = 0; i < this.ListLogData.Length; i++)
             {
                 Log log = new Log();
-                int loglenth = 0;
+                int logLength = 0;
                 if (this.ListLogData[i] != null)
                 {
-                    loglenth = this.ListLogData[i].Count;
+                    logLength = this.ListLogData[i].Count;
                 }
-                log.Data = new object[loglenth];
+                log.Data = new object[logLength];
                 int j = 0;
 
 
@@ -986,16 +986,16 @@ namespace Calrafen
         /// Same as PrepareDataLog for one machine, but posts it at once on its own task instead of
         /// through the push queue.
         /// </summary>
-        public void RepareOneDataLog(int index)
+        public void PrepareOneDataLog(int index)
         {
 
             Log log = new Log();
-            int loglenth = 0;
+            int logLength = 0;
             if (this.ListLogData[index] != null)
             {
-                loglenth = this.ListLogData[index].Count;
+                logLength = this.ListLogData[index].Count;
             }
-            log.Data = new object[loglenth];
+            log.Data = new object[logLength];
             int j = 0;
 
 
@@ -1042,7 +1042,7 @@ namespace Calrafen
                 Machine machine = this.machines.ElementAt(machineIndex);
                 // Counts are read before posting so they exist even when the post fails; after a
                 // success they are read again.
-                int allLog = this.localDatabase.getToTalLog(machine, "");
+                int allLog = this.localDatabase.getTotalLog(machine, "");
                 int unsentLog = this.localDatabase.GetTotalUnsentLog(machine, "").Count();
                 int isSentLog = this.localDatabase.GetIsSentLog(machine, "");
                 if (logToPost.Count > 0)
@@ -1255,11 +1255,11 @@ namespace Calrafen
             {
                 int userId = Convert.ToInt32(temp[2]);
                 string time = DateTime.Parse(temp[3].ToString()).ToString("yyyy-MM-dd HH:mm:ss");
-                string macinecode = temp[7].ToString();
+                string machineCode = temp[7].ToString();
                 int sentLog = Convert.ToInt32(temp[5]);
                 int result = Convert.ToInt32(temp[4]);
 
-                this.dataListOfFingerprints.Rows.Add(userId, time, macinecode, sentLog, result);
+                this.dataListOfFingerprints.Rows.Add(userId, time, machineCode, sentLog, result);
             }
         }
 
@@ -1306,7 +1306,7 @@ namespace Calrafen
             this.WindowState = FormWindowState.Normal;
         }
 
-        private void exitAppMenuTripItem_Click(object sender, EventArgs e)
+        private void exitAppMenuStripItem_Click(object sender, EventArgs e)
         {
             // Minimised first because form_FormClosing cancels any close while the window is not
             // minimised. Without this line, Application.Exit would not close the form.
@@ -1401,7 +1401,7 @@ namespace Calrafen
         private void form_FormClosing(object sender, FormClosingEventArgs e)
         {
             // Closing from the title bar only minimises, which then hides to the tray. A close
-            // goes through only when the window is already minimised, as exitAppMenuTripItem_Click
+            // goes through only when the window is already minimised, as exitAppMenuStripItem_Click
             // arranges.
             if (this.WindowState != FormWindowState.Minimized)
             {
@@ -1410,7 +1410,7 @@ namespace Calrafen
             }
         }
 
-        private void openWithWidownMenuItem_Click(object sender, EventArgs e)
+        private void openWithWindowsMenuItem_Click(object sender, EventArgs e)
         {
             // Start-with-Windows is a value under the current user's Run key holding this
             // executable's path. With startup on, the value is deleted; otherwise it is written
@@ -1447,12 +1447,12 @@ namespace Calrafen
             rk.Close();
             if (startValue == null || startValue.ToString() != this.executablePath)
             {
-                this.openWithWidownMenuItem.Text = "Khởi động cùng Windows";
+                this.openWithWindowsMenuItem.Text = "Khởi động cùng Windows";
                 this.startWithWindows = false;
             }
             else
             {
-                this.openWithWidownMenuItem.Text = "Tắt khởi động cùng Windows";
+                this.openWithWindowsMenuItem.Text = "Tắt khởi động cùng Windows";
                 this.startWithWindows = true;
             }
         }
@@ -1571,7 +1571,7 @@ namespace Calrafen
 
         }
 
-        private void button3_Click(object sender, EventArgs e)
+        private void getAllStatus_btn_Click(object sender, EventArgs e)
         {
             // A task still running, faulted or cancelled makes the combined status differ from
             // RanToCompletion. Statuses are therefore collected only after the last download run
@@ -1649,7 +1649,7 @@ namespace Calrafen
                     var param = new
                     {
                         machine_id = machine.id,
-                        allLogCount = this.localDatabase.getToTalLog(machine, ""),
+                        allLogCount = this.localDatabase.getTotalLog(machine, ""),
                         reason = "",
                         unsentLogCount = unsentLog,
                         isSentLogCount = isSentLog,

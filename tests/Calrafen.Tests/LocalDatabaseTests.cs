@@ -61,7 +61,7 @@ namespace Calrafen.Tests
                 database.MarkSentLog(database.GetUnsentLog(gate, 1200));
                 Assert.Empty(database.GetTotalUnsentLog(gate));
                 Assert.Equal(1200, database.GetIsSentLog(gate));
-                Assert.Equal(1200, database.getToTalLog(gate));
+                Assert.Equal(1200, database.getTotalLog(gate));
 
                 database.DeleteSentLog();
                 Assert.Equal(new[] { 5000L, 6000L }, h.Query("SELECT iduser FROM fulllog ORDER BY iduser").Rows.Cast<System.Data.DataRow>().Select(row => Convert.ToInt64(row[0])));

@@ -243,7 +243,7 @@ namespace Calrafen.Tests
         {
             using (var h = new Harness().Configure().Start())
             {
-                h.Click("button3");
+                h.Click("getAllStatus_btn");
                 List<JObject> statuses = h.Received("status.jsonl");
                 Assert.Equal(3, statuses.Count);
                 Assert.Equal(1, (int)statuses[0]["active"]);
@@ -287,7 +287,7 @@ namespace Calrafen.Tests
         {
             using (var h = new Harness().Configure().Start())
             {
-                ToolStripMenuItem startWithWindows = h.Get<ToolStripMenuItem>("openWithWidownMenuItem");
+                ToolStripMenuItem startWithWindows = h.Get<ToolStripMenuItem>("openWithWindowsMenuItem");
                 string runKey = @"SOFTWARE\Microsoft\Windows\CurrentVersion\Run";
                 startWithWindows.PerformClick();
                 Assert.Equal(Application.ExecutablePath, Registry.CurrentUser.OpenSubKey(runKey).GetValue("CalrafenTimekeeper"));
