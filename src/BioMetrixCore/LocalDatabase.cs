@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.SQLite;
 using System.Linq;
-using System.Runtime.Remoting.Contexts;
-using System.Runtime.Remoting.Services;
 using System.Windows.Forms;
 using Calrafen.Info;
 
@@ -433,7 +431,7 @@ namespace BioMetrixCore
                         cmd.ExecuteNonQuery();
                     }
 
-                    using (SQLiteCommand cmd = new SQLiteCommand(string.Format("DELETE FROM loghistory WHERE id NOT IN (SELECT id FROM loghistory ORDER BY time DESC LIMIT 20)"), connection))
+                    using (SQLiteCommand cmd = new SQLiteCommand("DELETE FROM loghistory WHERE id NOT IN (SELECT id FROM loghistory ORDER BY time DESC LIMIT 20)", connection))
                     {
                         cmd.ExecuteNonQuery();
                     }
@@ -516,7 +514,7 @@ namespace BioMetrixCore
                     valValue = valValue + ",@ip";
                     parameters.Add(new SQLiteParameter("@ip", ip ?? ""));
 
-                    using (SQLiteCommand cmd = new SQLiteCommand(string.Format("INSERT INTO loghistory(" + colValue + ") VALUES(" + valValue + ")"), connection))
+                    using (SQLiteCommand cmd = new SQLiteCommand("INSERT INTO loghistory(" + colValue + ") VALUES(" + valValue + ")", connection))
                     {
                         cmd.Parameters.AddRange(parameters.ToArray());
                         cmd.ExecuteNonQuery();
@@ -524,7 +522,7 @@ namespace BioMetrixCore
 
                     // Keeps only the 20 rows with the latest time. NULL sorts lowest in SQLite, so
                     // rows with no time come last in DESC order and are removed first.
-                    using (SQLiteCommand cmd = new SQLiteCommand(string.Format("DELETE FROM loghistory WHERE id NOT IN (SELECT id FROM loghistory ORDER BY time DESC LIMIT 20)"), connection))
+                    using (SQLiteCommand cmd = new SQLiteCommand("DELETE FROM loghistory WHERE id NOT IN (SELECT id FROM loghistory ORDER BY time DESC LIMIT 20)", connection))
                     {
                         cmd.ExecuteNonQuery();
                     }
@@ -745,8 +743,8 @@ namespace BioMetrixCore
                         // the same punch from the device again stores it anew with issent = 0.
                         // Deleting also lowers the counts returned by GetIsSentLog and
                         // getTotalLog.
-                        using (SQLiteCommand cmd = new SQLiteCommand(string.Format
-                            ("DELETE FROM fulllog WHERE issent = 1"), connection))
+                        using (SQLiteCommand cmd = new SQLiteCommand(
+                            "DELETE FROM fulllog WHERE issent = 1", connection))
                         {
                             cmd.Transaction = transaction;
                             cmd.ExecuteNonQuery();
@@ -922,7 +920,6 @@ namespace BioMetrixCore
         public int GetIsSentLog(Machine machine, string apiKey = "")
         {
             DataSet dataSet = new DataSet();
-            List<DataLog> res = new List<DataLog>();
             using (var connection = new SQLiteConnection(connectionString))
             {
                 try
@@ -1000,14 +997,12 @@ namespace BioMetrixCore
                     // Columns are read by position in CREATE TABLE order: 0 id, 1 machine_id, 2
                     // allLogCount, 3 unsentLogCount, 4 isSentLogCount, 6 time, 7 name, 10 IP.
                     // Adding or reordering loghistory columns shifts these positions.
-                    var id = rows[0][0].ToString();
-                    historyLog.id = Convert.ToDouble(id);
+                    historyLog.id = Convert.ToDouble(rows[0][0].ToString());
                     historyLog.AllLogCount = Convert.ToInt32(rows[0][2].ToString());
                     historyLog.UnsentLogCount = Convert.ToInt32(rows[0][3].ToString());
                     historyLog.IsSentLog = Convert.ToInt32(rows[0][4].ToString());
 
-                    var time = rows[0][6].ToString();
-                    historyLog.Time = time;
+                    historyLog.Time = rows[0][6].ToString();
 
                     // A NULL name or IP makes the cast throw. Fields assigned before the failing
                     // line keep their values and the rest stay at their defaults.
@@ -1028,7 +1023,6 @@ namespace BioMetrixCore
         public int getTotalLog(Machine machine, string apiKey = "")
         {
             DataSet dataSet = new DataSet();
-            List<DataLog> res = new List<DataLog>();
 
             using (var connection = new SQLiteConnection(connectionString))
             {
@@ -1074,8 +1068,8 @@ namespace BioMetrixCore
                 {
                     DataSet ds = new DataSet();
                     connection.Open();
-                    using (var da = new SQLiteDataAdapter(string.Format(
-                   "SELECT string from parameters where name='Domain'"), connection))
+                    using (var da = new SQLiteDataAdapter(
+                   "SELECT string from parameters where name='Domain'", connection))
                     {
                         da.Fill(ds);
                         // Any failure here, including a missing Domain row, returns null, while

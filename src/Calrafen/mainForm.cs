@@ -97,7 +97,7 @@ namespace Calrafen
         public string currentApiKey = "";
 
         private string registryKeyName = "CalrafenTimekeeper";
-        private string executablePath = Application.ExecutablePath.ToString();
+        private string executablePath = Application.ExecutablePath;
 
         /// <summary>
         /// One unsent list per machine row, filled by ConnectDevices. Rows not yet downloaded stay
@@ -300,7 +300,7 @@ namespace Calrafen
 
             // Page count, never below 1, so the page list always has an entry. Example: 250
             // records at 100 per page give ceil(2.5) = 3 pages; 0 records give 1.
-            this.opsLogsTotalPages = Math.Max(1, (int)Math.Ceiling((decimal)count / (decimal)opsLogsPerPageLimit));
+            this.opsLogsTotalPages = Math.Max(1, (int)Math.Ceiling((decimal)count / opsLogsPerPageLimit));
 
             comboBoxPage.Items.Clear();
             for (int i = 0; i < this.opsLogsTotalPages; i++)
@@ -462,9 +462,7 @@ namespace Calrafen
             {
                 string apiKey = this.Get_API_KEY(isReload);
                 string groupKey = this.Get_Group_Key(isReload);
-                List<Machine> listMachines = new List<Machine>();
-
-                listMachines = CallAPI.GetListMachine(apiKey, groupKey);
+                List<Machine> listMachines = CallAPI.GetListMachine(apiKey, groupKey);
 
                 this.machines = listMachines;
                 ShowDataMachineToGridView(listMachines);
@@ -509,13 +507,13 @@ namespace Calrafen
 
         private void calender_search1_DateSelected(object sender, DateRangeEventArgs e)
         {
-            startDay_text.Text = this.calender_search1.SelectionRange.Start.ToShortDateString().ToString();
+            startDay_text.Text = this.calender_search1.SelectionRange.Start.ToShortDateString();
             calender_search1.Visible = false;
         }
 
         private void calender_search2_DateSelected(object sender, DateRangeEventArgs e)
         {
-            endDay_text.Text = this.calender_search2.SelectionRange.Start.ToShortDateString().ToString();
+            endDay_text.Text = this.calender_search2.SelectionRange.Start.ToShortDateString();
             calender_search2.Visible = false;
         }
 
@@ -588,7 +586,7 @@ namespace Calrafen
                             // limit of 0 keeps none.
                             if (tmpLogData.Count > this.MaxLogLoad_Param)
                             {
-                                this.ListLogData[currentDeviceRow.Index] = tmpLogData.Skip(tmpLogData.Count - MaxLogLoad_Param).Take<MachineInfo>(MaxLogLoad_Param).ToList<MachineInfo>();
+                                this.ListLogData[currentDeviceRow.Index] = tmpLogData.Skip(tmpLogData.Count - MaxLogLoad_Param).Take(MaxLogLoad_Param).ToList();
                             }
                             else
                             {
@@ -596,11 +594,6 @@ namespace Calrafen
                             }
 
                             listUnsentLog[currentDeviceRow.Index] = this.localDatabase.GetTotalUnsentLog(machine, "");
-                            if (this.listUnsentLog[currentDeviceRow.Index].Count() > 1)
-                            {
-
-                                this.listUnsentLog[currentDeviceRow.Index] = listUnsentLog[currentDeviceRow.Index];
-                            }
                             int numIsSentLog = this.localDatabase.GetIsSentLog(machine, "");
                             currentDeviceRow.Cells[statusCellIndex].Value = "Tải log thành công";
                             // Shows the full count read from the device, before the trim above.
@@ -724,7 +717,6 @@ namespace Calrafen
                         this.MenuItemPushStatus_Click(sender1, e1, e.RowIndex);
                     })));
 
-                    int currentMouseOverRow = dataMachine.HitTest(e.X, e.Y).RowIndex;
                     m.Show(dataMachine, dataMachine.PointToClient(Cursor.Position));
                 }
             }
@@ -811,7 +803,7 @@ namespace Calrafen
                     {
                         if (logData.Count > this.MaxLogLoad_Param)
                         {
-                            this.ListLogData[currentDeviceRow.Index] = logData.Skip<MachineInfo>(logData.Count - MaxLogLoad_Param).Take<MachineInfo>(MaxLogLoad_Param).ToList<MachineInfo>();
+                            this.ListLogData[currentDeviceRow.Index] = logData.Skip(logData.Count - MaxLogLoad_Param).Take(MaxLogLoad_Param).ToList();
                         }
                         else
                         {
@@ -1031,7 +1023,6 @@ namespace Calrafen
         public void PostMachineData(int machineIndex)
         {
             string apiKey = this.Get_API_KEY();
-            DeviceController deviceController = this.deviceControllers[machineIndex];
 
             try
             {
@@ -1060,10 +1051,6 @@ namespace Calrafen
                             this.localDatabase.DeleteSentLog(apiKey);
                         }
 
-                        // Equals DateTime.Now formatted to whole seconds.
-                        DateTime dt = DateTime.ParseExact(DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"), "yyyy-MM-dd HH:mm:ss", CultureInfo.CurrentCulture);
-                        string converted_time = dt.ToString("yyyy-MM-dd HH:mm:ss");
-
                         currentRow.Cells[statusCellIndex].Value = "Tải log thành công";
                         currentRow.Cells[allLogCountCellIndex].Value = allLog;
                         currentRow.Cells[unsentLogCountCellIndex].Value = unsentLog;
@@ -1077,7 +1064,7 @@ namespace Calrafen
                             unsentLogCount = unsentLog,
                             isSentLogCount = isSentLog,
                             is_success = 1,
-                            time = converted_time,
+                            time = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"),
                             content = "Đẩy log thành công",
                             type = "push_log"
                         };
@@ -1379,11 +1366,10 @@ namespace Calrafen
                 }
             }
 
-            DataGridViewRow cloneRow = new DataGridViewRow();
             for (int indexRow = 0; indexRow < mainDataGridView.Rows.Count; indexRow++)
             {
-                cloneRow = (DataGridViewRow)mainDataGridView.Rows[indexRow].Clone();
-                Int32 cloneCol = 0;
+                DataGridViewRow cloneRow = (DataGridViewRow)mainDataGridView.Rows[indexRow].Clone();
+                int cloneCol = 0;
                 foreach (DataGridViewCell cell in mainDataGridView.Rows[indexRow].Cells)
                 {
                     cloneRow.Cells[cloneCol].Value = cell.Value;
@@ -1498,7 +1484,6 @@ namespace Calrafen
             // A machine without an IP is skipped with no message.
             if (machine.ip == null) return;
             HistoryLog  historyLog =  this.localDatabase.getStatusLastTimeConnectSuccess(machine, apiKey);
-            TcpClient tcpClient = new TcpClient();
             try
             {
                 Ping pingSender = new Ping();
@@ -1510,10 +1495,10 @@ namespace Calrafen
 
                     try
                     {
-                        tcpClient = new TcpClient(machine.ip, portNo);
+                        TcpClient tcpClient = new TcpClient(machine.ip, portNo);
                         tcpClient.Close();
                     }
-                    catch (Exception tcpclientex)
+                    catch (Exception)
                     {
                         var param = new
                         {
@@ -1642,10 +1627,6 @@ namespace Calrafen
                     int unsentLog = this.localDatabase.GetTotalUnsentLog(machine, "").Count();
                     int isSentLog = this.localDatabase.GetIsSentLog(machine, "");
 
-
-                    DateTime dt = DateTime.ParseExact(DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"), "yyyy-MM-dd HH:mm:ss", CultureInfo.CurrentCulture);
-                    string converted_time = dt.ToString("yyyy-MM-dd HH:mm:ss");
-
                     var param = new
                     {
                         machine_id = machine.id,
@@ -1654,7 +1635,7 @@ namespace Calrafen
                         unsentLogCount = unsentLog,
                         isSentLogCount = isSentLog,
                         is_success = 1,
-                        time = converted_time,
+                        time = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"),
                         content = "Đẩy log thành công",
                         type = "push_log"
                     };
@@ -1731,9 +1712,6 @@ namespace Calrafen
         /// </summary>
         private void backgroundWorker1_DoWork(object sender, DoWorkEventArgs e)
         {
-            var input = (DataParameter)e.Argument;
-
-            DataParameter inputParameter = (DataParameter)e.Argument;
             string apiKey = this.Get_API_KEY();
             try
             {
