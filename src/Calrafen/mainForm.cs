@@ -42,7 +42,7 @@ namespace Calrafen
         public static string currentAppDataDirectory = Environment.GetFolderPath(
                     Environment.SpecialFolder.ApplicationData) + @"\Calrafen\";
         /// <summary>
-        /// Maximum number of logs PostMachineData sends in one request.
+        /// Maximum number of logs sent in one request.
         /// </summary>
         public static int maxOfSent = 100;
         /// <summary>
@@ -386,7 +386,7 @@ namespace Calrafen
                 dataMachine.Rows.RemoveAt(0);
             }
 
-            dataMachine.Columns[13].Visible = false;
+            dataMachine.Columns[machineIdCellIndex].Visible = false;
             int index = 0;
 
 
@@ -1594,7 +1594,7 @@ namespace Calrafen
                 if (data != null)
                 {
                     Machine machine = machines.ElementAt(index);
-                    var chunk = Helper.Chunk(data, 100);
+                    var chunk = Helper.Chunk(data, maxOfSent);
                     foreach (var i in chunk)
                     {
                         this.PostData(i.ToList(), machine, index, apiKey);
@@ -1734,7 +1734,7 @@ namespace Calrafen
                                 this.lblMachine.Text = machine.name;
                                 progressBar1.Maximum = data.Count();
                             }));
-                            var chunk = Helper.Chunk(data, 100);
+                            var chunk = Helper.Chunk(data, maxOfSent);
                             foreach (var i in chunk)
                             {
                                 this.PostData(i.ToList(), machine, index, apiKey);
