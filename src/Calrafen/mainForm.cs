@@ -624,18 +624,7 @@ namespace Calrafen
                     }
                     catch (Exception e)
                     {
-                        var obj = new
-                        {
-                            machine_id = machine.id,
-                            time = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"),
-                            content = "Tải log thất bại",
-                            reason = e.Message,
-                            is_success = 0,
-                            type = "load_log",
-
-                        };
-                        this.SaveOpsLog(currentDeviceRow, obj);
-                        currentDeviceRow.Cells[statusCellIndex].Value = "Tải log thất bại";
+                        this.SaveDownloadFailure(currentDeviceRow, machine, e);
                     }
                     finally
                     {
@@ -658,6 +647,25 @@ namespace Calrafen
             }
 
         }
+        /// <summary>
+        /// A failed download of one row, by ConnectDevices or the row menu: a load_log failure
+        /// entry with the error, and the row's status.
+        /// </summary>
+        private void SaveDownloadFailure(DataGridViewRow currentDeviceRow, Machine machine, Exception e)
+        {
+            var obj = new
+            {
+                machine_id = machine.id,
+                time = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"),
+                content = "Tải log thất bại",
+                reason = e.Message,
+                is_success = 0,
+                type = "load_log",
+            };
+            this.SaveOpsLog(currentDeviceRow, obj);
+            currentDeviceRow.Cells[statusCellIndex].Value = "Tải log thất bại";
+        }
+
         /// <summary>
         /// Starts the bulk push of every machine's unsent logs on backgroundWorker1. A click while
         /// it is busy does nothing.
@@ -836,17 +844,7 @@ namespace Calrafen
                 }
                 catch (Exception ex)
                 {
-                    var obj = new
-                    {
-                        machine_id = machine.id,
-                        time = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"),
-                        content = "Tải log thất bại",
-                        reason = ex.Message,
-                        is_success = 0,
-                        type = "load_log",
-                    };
-                    this.SaveOpsLog(currentDeviceRow, obj);
-                    currentDeviceRow.Cells[statusCellIndex].Value = "Tải log thất bại";
+                    this.SaveDownloadFailure(currentDeviceRow, machine, ex);
                 }
                 finally
                 {
