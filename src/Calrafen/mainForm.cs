@@ -182,8 +182,10 @@ namespace Calrafen
 
         private void setting_btn_Click(object sender, EventArgs e)
         {
-            SettingForm settingForm = new SettingForm(this);
-            settingForm.ShowDialog();
+            using (SettingForm settingForm = new SettingForm(this))
+            {
+                settingForm.ShowDialog();
+            }
         }
 
         private void opencalender1_Click(object sender, EventArgs e)

@@ -181,10 +181,21 @@ namespace Calrafen.Tests
                 Assert.Equal("Kho lạnh", h.Cell(0, mainForm.nameCellIndex));
                 Assert.Equal(1, h.Grid.RowCount);
 
-                settings = new SettingForm(h.Form);
-                settings.Show();
-                Assert.Equal("KHO", Harness.Field<TextBox>(settings, "groupkey_text").Text);
-                settings.Close();
+                string shownGroupKey = null;
+                SettingForm shown = null;
+                using (var closer = new Timer { Interval = 50 })
+                {
+                    closer.Tick += (sender, e) =>
+                    {
+                        shown = shown ?? Application.OpenForms.OfType<SettingForm>().FirstOrDefault();
+                        shownGroupKey = shown == null ? null : Harness.Field<TextBox>(shown, "groupkey_text").Text;
+                        shown?.Close();
+                    };
+                    closer.Start();
+                    h.Click("setting_btn");
+                }
+                Assert.Equal("KHO", shownGroupKey);
+                Assert.True(shown.IsDisposed);
             }
         }
 
